@@ -325,7 +325,7 @@ namespace Defis.ServiceClient
 
                 retour = client.IntegrateStream(
                     @"staterequest",
-                    validrequestContent
+                    staterequestContent
                         .Replace(@"H1500000000000000036", @"H1500000000000000037"));
                 File.WriteAllText(directoryCase1 + "Cas1_encapsulatedstaterequestContent.dat", retour, Encoding.Default);
 
@@ -435,7 +435,7 @@ namespace Defis.ServiceClient
 
                 retour = client.IntegrateStream(
                     @"staterequest",
-                    validrequestContentME
+                    staterequestContentME
                         .Replace(@"H15BBM00000000001001", @"H15BBM00000000001002"));
                 File.WriteAllText(directoryCase1 + "CasMereEnfant_encapsulatedstaterequestContent.dat", retour, Encoding.Default);
 
