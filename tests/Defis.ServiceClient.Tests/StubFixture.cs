@@ -23,11 +23,11 @@ namespace Defis.ServiceClient.Tests
 
             // Les tests sont dans tests/Defis.ServiceClient.Tests/bin/<configuration>/net48.
             DirectoryInfo output = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
-            string server = Path.Combine(
+            string serverAssembly = Path.Combine(
                 output.Parent.Parent.Parent.Parent.Parent.FullName,
                 "stubs", "DefiServer", "bin", output.Parent.Name, "net10.0", "DefiServer.dll");
 
-            this.server = Process.Start(new ProcessStartInfo("dotnet", "\"" + server + "\" --urls " + address.GetLeftPart(UriPartial.Authority))
+            this.server = Process.Start(new ProcessStartInfo("dotnet", "\"" + serverAssembly + "\" --urls " + address.GetLeftPart(UriPartial.Authority))
             {
                 UseShellExecute = false
             });
